@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PurchaseScript : MonoBehaviour {
+    private void Awake()
+    {
+    }
+}

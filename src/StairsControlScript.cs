@@ -1,0 +1,15 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class StairsControlScript : MonoBehaviour {
+
+        void Start () {
+		
+	}
+	
+	
+	void Update ()
+    {
+		
+	}
+}

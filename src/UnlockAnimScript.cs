@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class UnlockAnimScript : MonoBehaviour {
+
+    void UnlockFun()
+    {
+    }
+}
