@@ -9,16 +9,14 @@ using System.Collections.Generic;
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { PaymentDeclined }
     public enum InitializationFailureReason { }
 
     public static class AppleAppStore { public const string Name = "AppleAppStore"; }
     public static class GooglePlay { public const string Name = "GooglePlay"; }
 
-    public interface IPurchasingModule { }
-
-    public class StandardPurchasingModule : IPurchasingModule
+    public class StandardPurchasingModule
     {
         public static StandardPurchasingModule Instance() { return new StandardPurchasingModule(); }
     }
@@ -35,7 +33,7 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; internal set; }
         public string storeSpecificId { get; internal set; }
-        public ProductType type { get; internal set; }
+        internal ProductType type;
     }
 
     public class Product
@@ -55,7 +53,7 @@ namespace UnityEngine.Purchasing
     {
         internal readonly ProductCollection products = new ProductCollection();
 
-        public static ConfigurationBuilder Instance(IPurchasingModule module) { return new ConfigurationBuilder(); }
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module) { return new ConfigurationBuilder(); }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, null); }
 
@@ -88,16 +86,14 @@ namespace UnityEngine.Purchasing
         void InitiatePurchase(Product product);
     }
 
-    public interface IStoreExtension { }
-
-    public interface IAppleExtensions : IStoreExtension
+    public interface IAppleExtensions
     {
         void RestoreTransactions(Action<bool> callback);
     }
 
     public interface IExtensionProvider
     {
-        T GetExtension<T>() where T : IStoreExtension;
+        T GetExtension<T>();
     }
 
     public static class UnityPurchasing
@@ -138,7 +134,7 @@ namespace UnityEngine.Purchasing
             listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 
-        public T GetExtension<T>() where T : IStoreExtension { return (T)(object)this; }
+        public T GetExtension<T>() { return (T)(object)this; }
 
         // Hands the products already owned to the listener again.
         public void RestoreTransactions(Action<bool> callback)
