@@ -6,18 +6,18 @@ using UnityEngine;
 public class VehicleNitro : MonoBehaviour {
     public static bool isNitro;
 
-    public float NitroAcceleration = 15f;
+    const float NitroAcceleration = 15f;
 
     Rigidbody body;
 
-	void Start () {
+    void Start () {
         body = GetComponent<Rigidbody>();
     }
 
-	void Update () {
+    void Update () {
         if (isNitro)
         {
             body.velocity = body.velocity + transform.forward * (NitroAcceleration * Time.deltaTime);
         }
-	}
+    }
 }
