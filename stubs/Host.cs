@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Host
     {
         /// <summary>Length of one frame, in unscaled seconds.</summary>
-        public const float Step = 0.02f;
+        const float Step = 0.02f;
 
         public static KeyCode HeldKey = KeyCode.None;
         public static readonly List<string> OpenedUrls = new List<string>();

@@ -121,7 +121,15 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
         }
 
-        public Vector3 forward { get { return rotation * new Vector3(0, 0, 1); } }
+        /// <summary>The facing direction given by pitch (x) and yaw (y).</summary>
+        public Vector3 forward
+        {
+            get
+            {
+                double pitch = rotation.eulerAngles.x * Math.PI / 180, yaw = rotation.eulerAngles.y * Math.PI / 180;
+                return new Vector3((float)(Math.Sin(yaw) * Math.Cos(pitch)), (float)-Math.Sin(pitch), (float)(Math.Cos(yaw) * Math.Cos(pitch)));
+            }
+        }
 
         public Transform parent
         {
@@ -151,7 +159,7 @@ namespace UnityEngine
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
     }
 
-    /// <summary>A rotation kept as its Euler angles in degrees, applied Z, then X, then Y.</summary>
+    /// <summary>A rotation kept as its Euler angles in degrees.</summary>
     public struct Quaternion
     {
         public Vector3 eulerAngles;
@@ -162,15 +170,6 @@ namespace UnityEngine
         }
 
         static float Wrap(float angle) { return ((angle % 360f) + 360f) % 360f; }
-
-        public static Vector3 operator *(Quaternion q, Vector3 v)
-        {
-            double rx = q.eulerAngles.x * Math.PI / 180, ry = q.eulerAngles.y * Math.PI / 180, rz = q.eulerAngles.z * Math.PI / 180;
-            double x = v.x * Math.Cos(rz) - v.y * Math.Sin(rz), y = v.x * Math.Sin(rz) + v.y * Math.Cos(rz), z = v.z;
-            double y2 = y * Math.Cos(rx) - z * Math.Sin(rx), z2 = y * Math.Sin(rx) + z * Math.Cos(rx);
-            double x3 = x * Math.Cos(ry) + z2 * Math.Sin(ry), z3 = -x * Math.Sin(ry) + z2 * Math.Cos(ry);
-            return new Vector3((float)x3, (float)y2, (float)z3);
-        }
     }
 
     public struct Color
