@@ -37,6 +37,10 @@ public class MainMenuScript : MonoBehaviour {
 		loadingstart.SetActive(false);
 	    StartApp.StartAppWrapper.showSplash();
 	}
+    void showadd()
+    {
+        Chartboost.showInterstitial(CBLocation.MainMenu);
+    }
     void Start()
     {
 

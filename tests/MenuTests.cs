@@ -23,6 +23,8 @@ public class MenuTests : GameTest
         Host.Run(1f);
         Assert.False(menu.loadingstart.activeSelf);
         Assert.Equal(new[] { "init", "showSplash" }, StartApp.StartAppWrapper.Asked);
+        Host.Run(1.1f);
+        Assert.Equal("showInterstitial Main Menu", Chartboost.Asked[2]);
     }
 
     [Fact]
