@@ -312,6 +312,7 @@ public class BusSelectionScript : MonoBehaviour {
             SelectButton.SetActive(true);
             BusPriceText.text =string.Empty;
             UnlockBtn.SetActive(false);
+            HideVideoButtons();
 
         }
 

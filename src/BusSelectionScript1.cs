@@ -248,6 +248,7 @@ public class BusSelectionScript1 : MonoBehaviour
             BuyButton.SetActive(false);
             SelectButton.SetActive(true);
             BusPriceText.text =string.Empty;
+            HideVideoButtons();
 
         }
 

@@ -62,7 +62,7 @@ public class MainMenuScript : MonoBehaviour {
     }
     void Update()
     {
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             ShowExitdialouge();
         }

@@ -16,6 +16,8 @@ namespace UnityEngine
         const float Step = 0.02f;
 
         public static KeyCode HeldKey = KeyCode.None;
+        /// <summary>The key held during the last frame's Updates, so a press counts once.</summary>
+        internal static KeyCode heldBefore = KeyCode.None;
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitCalled;
         public static readonly List<string> Log = new List<string>();
@@ -54,7 +56,7 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Application.loadedLevel = -1;
             Application.loadedLevelName = null;
-            HeldKey = KeyCode.None;
+            HeldKey = heldBefore = KeyCode.None;
             OpenedUrls.Clear();
             QuitCalled = false;
             Log.Clear();
@@ -80,6 +82,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in Behaviours())
                 if (Live(b) && b.started) Call(b, "Update");
+            heldBefore = HeldKey;
             foreach (Timed t in timers.ToArray())
             {
                 if (t.due > Time.time || !timers.Contains(t)) continue;

@@ -252,7 +252,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKey(KeyCode key) { return key != KeyCode.None && key == Host.HeldKey; }
+        public static bool GetKeyDown(KeyCode key) { return key != KeyCode.None && key == Host.HeldKey && key != Host.heldBefore; }
     }
 
     public static class Debug

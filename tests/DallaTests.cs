@@ -25,10 +25,10 @@ public class DallaTests : GameTest
 
         Stay("ParkingZone1", 25);
         Assert.Equal(0.3f, Bar.fillAmount);
-        Stay("ParkingZone2", 1);
-        Assert.Equal(0.6f, Bar.fillAmount);
+        Stay("ParkingZone2", 15);
+        Assert.Equal(0.45f, Bar.fillAmount, 2);
         Assert.False(GameObject.Find("ParkingZone1").GetComponent<BoxCollider>().enabled);
-        Stay("ParkingZone3", 1);
+        Stay("ParkingZone3", 16);
 
         Assert.Equal(1f, Bar.fillAmount);
         Assert.False(GameObject.Find("ParkingZone2").GetComponent<BoxCollider>().enabled);
