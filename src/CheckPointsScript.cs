@@ -17,7 +17,7 @@ public class CheckPointsScript : MonoBehaviour
 
     private GameObject Controls;
 
-    AudioSource ad,ad1;
+    AudioSource loseSound,checkPointSound;
 
     private bool gameEnd;
 
@@ -27,8 +27,8 @@ public class CheckPointsScript : MonoBehaviour
         gameEnd = false;
         // GameObject.Find returns null when these objects are missing or inactive, so the scene
         // must hold them active by these names.
-        ad = GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
-        ad1 = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
+        loseSound = GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
+        checkPointSound = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
         Controls = GameObject.Find("Controls");
         chakpoint = false;
         cashPrice = 0;
@@ -46,7 +46,7 @@ public class CheckPointsScript : MonoBehaviour
         {
             other.gameObject.SetActive(false);
             chakpoint = true;
-            ad1.Play();
+            checkPointSound.Play();
             Invoke("ReseTimeFun", 1);
 
         }
@@ -70,7 +70,7 @@ public class CheckPointsScript : MonoBehaviour
             // A kinematic body stops physics from moving the vehicle any further.
             VehicleManager.SelectedCar.GetComponent<Rigidbody>().isKinematic = true;
             
-            ad.Play();
+            loseSound.Play();
             Controls.SetActive(false);
             gameEnd = true;
             GamePlayScript.GameStart = false;

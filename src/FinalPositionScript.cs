@@ -25,15 +25,15 @@ public class FinalPositionScript : MonoBehaviour
 
     private GameObject Controls;
 
-    private GameObject ad;
+    private GameObject winnerSound;
 
     bool gameEnd;
 
     void Start()
     {
         gameEnd = false;
-        ad = GameObject.Find("WinnerAudioEffect");
-        ad.SetActive(false);
+        winnerSound = GameObject.Find("WinnerAudioEffect");
+        winnerSound.SetActive(false);
 
         Controls = GameObject.Find("Controls");
         MainCam = GameObject.Find("MainCamera");
@@ -117,7 +117,7 @@ public class FinalPositionScript : MonoBehaviour
                 VehicleManager.SelectedCar.transform.GetChild(4).gameObject.SetActive(true);
 
                 MainCam.SetActive(false);
-                ad.SetActive(true);
+                winnerSound.SetActive(true);
 
 
 

@@ -4,9 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class pointScript : MonoBehaviour {
-	private AudioSource ad1;
-	private AudioSource ad2;
-    private AudioSource ad3;
+	private AudioSource checkPointSound;
+	private AudioSource winnerSound;
+    private AudioSource loseSound;
     int nextPoint;
     public static bool over=false;
 	LevelsHandlerScript lv;
@@ -22,9 +22,9 @@ public class pointScript : MonoBehaviour {
 	{
 		lv = FindObjectOfType<LevelsHandlerScript>();
        gm= FindObjectOfType<GamePlayScript>();
-		ad1 = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
-		ad2 = GameObject.Find("winerSoundEffect").GetComponent<AudioSource>();
-        ad3 = GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
+		checkPointSound = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
+		winnerSound = GameObject.Find("winerSoundEffect").GetComponent<AudioSource>();
+        loseSound = GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
         nextPoint = 0;
         over = false;
         timlimit = false;
@@ -67,7 +67,7 @@ public class pointScript : MonoBehaviour {
             timlimit = true;
             if (PlayerPrefs.GetInt("Sound") == 1)
             {
-                ad3.Play();
+                loseSound.Play();
             }
             ShowStuntDialouge();
             GamePlayScript.GameComplete = true;
@@ -82,7 +82,7 @@ public class pointScript : MonoBehaviour {
                 lv.EnableNextPoint();
                 if (PlayerPrefs.GetInt("Sound") == 1)
                 {
-                    ad1.Play();
+                    checkPointSound.Play();
                 }
             }
             else
@@ -91,7 +91,7 @@ public class pointScript : MonoBehaviour {
                 LevelsHandlerScript.lastCheckPointPosition = other.gameObject.transform;
                 if (PlayerPrefs.GetInt("Sound") == 1)
                 {
-                    ad1.Play();
+                    checkPointSound.Play();
                 }
             }
         }
@@ -102,7 +102,7 @@ public class pointScript : MonoBehaviour {
             other.gameObject.SetActive(false);
             if(PlayerPrefs.GetInt("Sound") == 1)
             { 
-               ad2.Play();
+               winnerSound.Play();
             }
             FindObjectOfType<GamePlayScript>().Controls.SetActive(false);
             StartCoroutine(StopVehicle());
@@ -145,7 +145,7 @@ public class pointScript : MonoBehaviour {
             timlimit = true;
             if (PlayerPrefs.GetInt("Sound") == 1)
             {
-                ad3.Play();
+                loseSound.Play();
             }
             ShowStuntDialouge();
             GamePlayScript.GameComplete = true;
