@@ -13,7 +13,7 @@ public class CheckPointsScript : MonoBehaviour
     /// </summary>
     public static float cashPrice;
 
-    private bool chakpoint;
+    private bool checkPointPassed;
 
     private GameObject Controls;
 
@@ -30,7 +30,7 @@ public class CheckPointsScript : MonoBehaviour
         loseSound = GameObject.Find("LoseAudioEffect").GetComponent<AudioSource>();
         checkPointSound = GameObject.Find("checkPointSoundEffect").GetComponent<AudioSource>();
         Controls = GameObject.Find("Controls");
-        chakpoint = false;
+        checkPointPassed = false;
         cashPrice = 0;
 
     }
@@ -45,7 +45,7 @@ public class CheckPointsScript : MonoBehaviour
         if (other.gameObject.tag == "checkpointlight")
         {
             other.gameObject.SetActive(false);
-            chakpoint = true;
+            checkPointPassed = true;
             checkPointSound.Play();
             Invoke("ReseTimeFun", 1);
 
@@ -54,7 +54,7 @@ public class CheckPointsScript : MonoBehaviour
 
     void ReseTimeFun()
     {
-        chakpoint = false;
+        checkPointPassed = false;
     }
 
 

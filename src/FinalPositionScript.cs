@@ -12,7 +12,7 @@ public class FinalPositionScript : MonoBehaviour
 {
     private Image filledImage;
 
-    private bool isInParkingPos;
+    private bool isDraining;
 
     private bool first;
     private bool second;
@@ -43,14 +43,14 @@ public class FinalPositionScript : MonoBehaviour
 
         filledImage = GameObject.Find("FillBar").GetComponent<Image>();
 
-        isInParkingPos = false;
+        isDraining = false;
     }
 
 
     void Update()
     {
 
-        if (isInParkingPos)
+        if (isDraining)
         {
 
             // Drains at 0.7 per second. A bar at 0.6 empties in about 0.86 s. Image clamps
@@ -64,7 +64,7 @@ public class FinalPositionScript : MonoBehaviour
     {
         if (other.gameObject.tag == "FinalPosFirstPoint")
         {
-            isInParkingPos = false;
+            isDraining = false;
             // Rises 1 per second in the first zone, capped at 0.3.
             filledImage.fillAmount = filledImage.fillAmount + (Time.deltaTime);
 
@@ -151,13 +151,13 @@ public class FinalPositionScript : MonoBehaviour
         if (other.gameObject.tag == "FinalPosFirstPoint")
         {
             firstGOB.GetComponent<BoxCollider>().enabled = true;
-            isInParkingPos = true;
+            isDraining = true;
         }
         if (other.gameObject.tag == "FinalPos2Point")
         {
             secondGOB.GetComponent<BoxCollider>().enabled = true;
 
-            isInParkingPos = true;
+            isDraining = true;
         }
 
     }
