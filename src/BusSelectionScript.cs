@@ -92,11 +92,11 @@ public class BusSelectionScript : MonoBehaviour {
     }
 	// Use this for initialization
 	void Start () {
-        int ab = PlayerPrefs.GetInt("Alreadybmx", 0);
+        int alreadyBmx = PlayerPrefs.GetInt("Alreadybmx", 0);
         int bmxDia = PlayerPrefs.GetInt("bmx", 0);
         // Shows the promo dialog on every other visit (0, 2, 4...) until UnlockBTN_Fun has stored
         // "Alreadybmx" = 1.
-        if(bmxDia%2==0&&ab==0)
+        if(bmxDia%2==0&&alreadyBmx==0)
             {
             Bmxdial.SetActive(true);
         }

@@ -47,9 +47,9 @@ public class MainMenuScript : MonoBehaviour {
         Invoke("showadd", 2f);
         GameObject.Find("MainmenuSound").GetComponent<AudioSource>().volume = PlayerPrefs.GetInt("Music");
         UnityEngine.Advertisements.Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID", false);
-        int yes = PlayerPrefs.GetInt("AlreadyRated", 0);
+        int alreadyRated = PlayerPrefs.GetInt("AlreadyRated", 0);
         int count = PlayerPrefs.GetInt("RateCont", 0);
-        if (count % 2 == 1 && yes == 0)
+        if (count % 2 == 1 && alreadyRated == 0)
         {
             RateDialouge.SetActive(true);
         }
