@@ -314,7 +314,6 @@ public class BusSelectionScript1 : MonoBehaviour
         {
             PlayerPrefs.SetInt("SelectedCar", currentCar);
            
-            int CrLevel = PlayerPrefs.GetInt("C_LevelDalla");
             // LoadLevel takes effect after this frame ends, so the loading panel set below still
             // appears.
             Application.LoadLevel("DallaMode");

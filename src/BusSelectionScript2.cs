@@ -313,7 +313,6 @@ public class BusSelectionScript2 : MonoBehaviour
         {
             PlayerPrefs.SetInt("SelectedCar", currentCar);
            
-            int CrLevel = PlayerPrefs.GetInt("C_Level");
             Application.LoadLevel("EndlessMode");
 
             Loading.SetActive(true);
